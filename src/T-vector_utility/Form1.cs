@@ -40,7 +40,7 @@ namespace T_vector_utility
         private void button1_Click(object sender, System.EventArgs e)
         {
             //read number of zones to be processed and the segment length in metres
-            nzone = (System.Convert.ToInt32(text_number_watersheds.Text));
+            nzone = (System.Convert.ToInt32(text_number_watersheds.Text)) + 1; //watersheds are numbered from 1, so keep one more
             segment_length = (System.Convert.ToInt32(text_segment_length.Text));
             //reset all error statements
             S1_error = 0;
