@@ -106,16 +106,16 @@ namespace T_vector_utility
             coloutlet = new int[nzone];
             rowmaxdist = new int[nzone];
             colmaxdist = new int[nzone];
-            rowvector = new int[100 * nzone];
-            colvector = new int[100 * nzone];
-            zonevector = new int[100 * nzone];
-            sizevector = new double[100 * nzone];
-            xcoordvector = new double[100 * nzone];
-            ycoordvector = new double[100 * nzone];
-            davector = new double[100 * nzone];
-            ddvector = new double[100 * nzone];
-            tangentvector = new double[100 * nzone];
-            degreesvector = new double[100 * nzone];
+            rowvector = new int[nr * nc + nzone];
+            colvector = new int[nr * nc + nzone];
+            zonevector = new int[nr * nc + nzone];
+            sizevector = new double[nr * nc + nzone];
+            xcoordvector = new double[nr * nc + nzone];
+            ycoordvector = new double[nr * nc + nzone];
+            davector = new double[nr * nc + nzone];
+            ddvector = new double[nr * nc + nzone];
+            tangentvector = new double[nr * nc + nzone];
+            degreesvector = new double[nr * nc + nzone];
 
             //status of memory declararion
             Console.WriteLine("memory declaration successful");
@@ -173,21 +173,21 @@ namespace T_vector_utility
                     m = 1;
                     while (firstline[m] == "")
                         m++;
-                    xcoord = Double.Parse(firstline[m]);
+                    xcoord = Double.Parse(firstline[m], System.Globalization.CultureInfo.InvariantCulture);
 
                     // Read in the Y coordinate of the grid
                     firstline = inputheader[3].Split(' ');
                     m = 1;
                     while (firstline[m] == "")
                         m++;
-                    ycoord = Double.Parse(firstline[m]);
+                    ycoord = Double.Parse(firstline[m], System.Globalization.CultureInfo.InvariantCulture);
 
                     // Read in the grid spacing of the grid
                     firstline = inputheader[4].Split(' ');
                     m = 1;
                     while (firstline[m] == "")
                         m++;
-                    dx = Double.Parse(firstline[m]);
+                    dx = Double.Parse(firstline[m], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {
@@ -226,12 +226,12 @@ namespace T_vector_utility
                         {
                             if (full_line[m] != "" && kar < nc)
                             {
-                                temp = Double.Parse(full_line[m]);
+                                temp = Double.Parse(full_line[m], System.Globalization.CultureInfo.InvariantCulture);
                                 dtm[l, kar] = temp;
                                 kar++;
 
                                 //Check whether grid contains only integers. If not, set int_input to zero. 
-                                if (Double.Parse(full_line[m]) - System.Math.Round(Double.Parse(full_line[m])) != 0)
+                                if (Double.Parse(full_line[m], System.Globalization.CultureInfo.InvariantCulture) - System.Math.Round(Double.Parse(full_line[m], System.Globalization.CultureInfo.InvariantCulture)) != 0)
                                 {
                                     int_input = 0;
                                 }
@@ -382,7 +382,7 @@ namespace T_vector_utility
             // determining outlet of the watershed: the outlet is considered to be in the pixel with the lowest elevation within the zone
             Console.WriteLine(" calculating midlines\n");
 
-            for (a = 0; a < nzone; a++)	//run through data for all zones
+            for (a = 1; a < nzone; a++)	//run through data for all zones
             {
                 if (a != 3000009)
                 {	// value 3000009 was introduced to allow stupid CPROG.EXE to reckognise the smallest catchment in the Skunk Creek example. 
@@ -607,7 +607,7 @@ namespace T_vector_utility
 
             Console.WriteLine(" interpolating midlines");
 
-            for (_m = 0; _m < nzone; _m++)	//for all zones
+            for (_m = 1; _m < nzone; _m++)	//for all zones
             {
                 ok = 0;
                 for (row = 0; row < nr; row++)
@@ -735,7 +735,7 @@ namespace T_vector_utility
             int k, l;
 
             Console.WriteLine(" defining drainage channel\n");
-            for (_m = 0; _m < nzone; _m++)//all zones
+            for (_m = 1; _m < nzone; _m++)//all zones
                 if (_m == 3000009)	//for SkunkCreek data zone number sometimes crashes the system or leads to a infinite loop. Don't know why
                 {
                 }
@@ -759,7 +759,7 @@ namespace T_vector_utility
                         col = colmaxdist[_m];
                         flowline[row, col] = _m;
                         k = 1;	//aantal keten in dat gebied
-                        while (row != rowoutlet[_m] || col != coloutlet[_m])//while in zone
+                        while ((row != rowoutlet[_m] || col != coloutlet[_m]) && dtm[row, col] > dtm[rowoutlet[_m], coloutlet[_m]])//while in zone and above the outlet: at its height nothing lies lower
                         {
                             maxr = 0;
                             x_best = 0;
@@ -824,7 +824,7 @@ namespace T_vector_utility
             vector_counter = 0;
 
 
-            for (_m = 0; _m < nzone; _m++)
+            for (_m = 1; _m < nzone; _m++)
                 if (_m == 3000009)
                 {	//for SkunkCreek data zone number sometimes crashes the system or leads to a infinite loop. Don't know why
                 }

@@ -31,28 +31,28 @@ namespace T_vector_utility.Tests
             Directory.Delete(dir, true);
         }
 
-        //watersheds 1 (columns 1-4) and 2 (columns 5-9) inside a border of NODATA; cell holds row 5, column 3
-        static string Watersheds(string cell)
+        //watersheds 1 (columns 1-4) and 2 (columns 5-9) inside a border; cell holds row 5, column 3
+        static string Watersheds(string cell, string border = "-9999", int rows = 12)
         {
-            var text = new StringBuilder(Header);
-            for (int r = 0; r < 12; r++)
+            var text = new StringBuilder(Header.Replace("nrows 12", "nrows " + rows));
+            for (int r = 0; r < rows; r++)
             {
                 for (int c = 0; c < 11; c++)
-                    text.Append(r == 0 || r == 11 || c == 0 || c == 10 ? "-9999" : r == 5 && c == 3 ? cell : c <= 4 ? "1" : "2").Append(' ');
+                    text.Append(r == 0 || r == rows - 1 || c == 0 || c == 10 ? border : r == 5 && c == 3 ? cell : c <= 4 ? "1" : "2").Append(' ');
                 text.Append('\n');
             }
             return text.ToString();
         }
 
-        //heights fall strictly towards the outlets in row 10, no two equal; scale 100 gives whole numbers
-        static string Dem(string header, int scale)
+        //heights fall strictly towards the outlets in the last row but one, no two equal above floor; scale 100 gives whole numbers
+        static string Dem(string header, int scale, double floor = 0, int rows = 12)
         {
-            var text = new StringBuilder(header);
-            for (int r = 0; r < 12; r++)
+            var text = new StringBuilder(header.Replace("nrows 12", "nrows " + rows));
+            for (int r = 0; r < rows; r++)
             {
                 for (int c = 0; c < 11; c++)
                 {
-                    double h = (10 - r) * 5 + Math.Abs(c - (c <= 4 ? 2 : 7)) * 1.3 + 0.01 * (r * 11 + c) + 0.25;
+                    double h = Math.Max(floor, (rows - 2 - r) * 5 + Math.Abs(c - (c <= 4 ? 2 : 7)) * 1.3 + 0.01 * (r * 11 + c) + 0.25);
                     text.Append(Math.Round(h * scale, 2).ToString(CultureInfo.InvariantCulture)).Append(' ');
                 }
                 text.Append('\n');
@@ -72,7 +72,7 @@ namespace T_vector_utility.Tests
                 form.Controls["dtm_textbox"].Text = "dem.asc";
                 form.Controls["watershed_textbox"].Text = "ws.asc";
                 form.Controls["text_number_watersheds"].Text = "2";
-                form.Controls["text_segment_length"].Text = "20";
+                form.Controls["text_segment_length"].Text = "10";
                 foreach (string name in ticked)
                     ((CheckBox)form.Controls[name]).Checked = true;
                 return Modal(form, f => f.Close(), ((Button)form.Controls["button1"]).PerformClick);
@@ -134,12 +134,25 @@ namespace T_vector_utility.Tests
             }
         }
 
-        [Fact]
-        public void Start_WritesVectorsForEveryWatershed()
+        [Theory]
+        [InlineData("de-DE", "-9999", 0, 12)] //a comma culture reads the grids' dots all the same
+        [InlineData("en-US", "0", 0, 12)] //0 around the watersheds is no watershed
+        [InlineData("en-US", "-9999", 6, 12)] //a flat floor at the outlets' height
+        [InlineData("en-US", "-9999", 0, 200)] //more than 100 segments a watershed
+        public void Start_WritesVectorsForEveryWatershed(string culture, string border, double floor, int height)
         {
-            Assert.Equal(0, Run(Dem(Header, 1), Watersheds("1")));
+            var oldculture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                Assert.Equal(0, Run(Dem(Header, 1, floor, height), Watersheds("1", border, height)));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = oldculture;
+            }
 
-            var rows = File.ReadAllLines("vectors.asc").Skip(1).Select(l => l.Split(' ').Select(v => double.Parse(v, CultureInfo.CurrentCulture)).ToArray()).ToList();
+            var rows = File.ReadAllLines("vectors.asc").Skip(1).Select(l => l.Split(' ').Select(v => double.Parse(v, new CultureInfo(culture))).ToArray()).ToList();
             //watershed 2 is the number entered, and is processed too
             Assert.Equal(new double[] { 1, 2 }, rows.Select(v => v[0]).Distinct());
             foreach (var v in rows)
