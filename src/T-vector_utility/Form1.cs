@@ -231,7 +231,7 @@ namespace T_vector_utility
                                 kar++;
 
                                 //Check whether grid contains only integers. If not, set int_input to zero. 
-                                if (Double.Parse(full_line[m], System.Globalization.CultureInfo.InvariantCulture) - System.Math.Round(Double.Parse(full_line[m], System.Globalization.CultureInfo.InvariantCulture)) != 0)
+                                if (temp - System.Math.Round(temp) != 0)
                                 {
                                     int_input = 0;
                                 }
@@ -759,7 +759,7 @@ namespace T_vector_utility
                         col = colmaxdist[_m];
                         flowline[row, col] = _m;
                         k = 1;	//aantal keten in dat gebied
-                        while ((row != rowoutlet[_m] || col != coloutlet[_m]) && dtm[row, col] > dtm[rowoutlet[_m], coloutlet[_m]])//while in zone and above the outlet: at its height nothing lies lower
+                        while (dtm[row, col] > dtm[rowoutlet[_m], coloutlet[_m]])//while above the outlet: at its height, the outlet included, nothing lies lower
                         {
                             maxr = 0;
                             x_best = 0;
