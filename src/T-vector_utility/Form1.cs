@@ -125,9 +125,8 @@ namespace T_vector_utility
         //-----------------------------------
         //   READ IN DTM file 
         //-----------------------------------
-        void dtm_file(string name1)
+        void dtm_file(string filename)
         {
-            string filename = name1;
             int i;
             int int_input = 1; //Used to check whether input dtm contains integer values
 
@@ -252,9 +251,8 @@ namespace T_vector_utility
         //   READ IN INTEGER file 
         //-----------------------------------
 
-        void read_integer(string name2, int[,] map1)
+        void read_integer(string filename, int[,] map)
         {
-            string filename = name2;
             string input_result_string;
             int n = 0, k, l, char_ptr;
             StreamReader file;
@@ -289,7 +287,7 @@ namespace T_vector_utility
                                 input_data_error = true;
                                 return;
                             }
-                            map1[l, k] = n;
+                            map[l, k] = n;
                             k++;
                         }
                     }
@@ -304,10 +302,9 @@ namespace T_vector_utility
         //   OUTPUT INTEGER file 
         //-----------------------------------
 
-        void out_integer(string name4, int[,] output)
+        void out_integer(string outputfile, int[,] output)
         {
             int i, j, k;
-            string outputfile = name4;
             using (StreamWriter file = new StreamWriter(outputfile))
             {
                 for (i = 0; i <= 5; i++)
@@ -332,10 +329,9 @@ namespace T_vector_utility
 
         //write file with all t-lines
 
-        void write_vectorfile(string name8)
+        void write_vectorfile(string outputfile)
         {
             Console.WriteLine(" writing T-vector output files \n");
-            string outputfile = name8;
             int i = 0;
             using (StreamWriter file = new StreamWriter(outputfile))
             {
