@@ -40,8 +40,8 @@ namespace T_vector_utility
         private void button1_Click(object sender, System.EventArgs e)
         {
             //read number of zones to be processed and the segment length in metres
-            nzone = (System.Convert.ToInt32(text_number_watersheds.Text)) + 1; //watersheds are numbered from 1, so keep one more
-            segment_length = (System.Convert.ToInt32(text_segment_length.Text));
+            nzone = Convert.ToInt32(text_number_watersheds.Text) + 1; //watersheds are numbered from 1, so keep one more
+            segment_length = Convert.ToInt32(text_segment_length.Text);
             //reset all error statements
             S1_error = 0;
             S2_error = 0;
@@ -197,9 +197,7 @@ namespace T_vector_utility
 
                 // declaration of dynamically allocated memory
 
-                m = makematrices();
-                if (m == 1) {}
-                else
+                if (makematrices() != 1)
                     Console.WriteLine("memory declaration unsuccessful");
 
                 // now read the data itself
@@ -336,7 +334,7 @@ namespace T_vector_utility
             using (StreamWriter file = new StreamWriter(outputfile))
             {
                 file.WriteLine("watershed(#) vector(#) row(#) col(#) xcoord(m) ycoord(m) T(-) Da(cells) Dd(cells) tangent(-) tangent(degrees)");
-                for (i = 0; i < (vector_counter); i++)
+                for (i = 0; i < vector_counter; i++)
                 {
                     file.Write(zonevector[i]+" ");
                      file.Write(i+" ");
@@ -360,12 +358,10 @@ namespace T_vector_utility
         int round(double num, int places)
         {
             double t;
-            int result;
             double x = Math.Pow(10, places);
             t=Math.Floor(num * x + .5);
             t = t / x;
-            result =Convert.ToInt32(t);
-            return result;
+            return Convert.ToInt32(t);
         }
 
         //calculation procedure
@@ -415,7 +411,7 @@ namespace T_vector_utility
                         if (colmaxdist[a] == coloutlet[a])
                             m = 9999999999d;
                         else
-                            m = (Convert.ToDouble(rowmaxdist[a] - rowoutlet[a]) / Convert.ToDouble(colmaxdist[a] - coloutlet[a]));
+                            m = Convert.ToDouble(rowmaxdist[a] - rowoutlet[a]) / (colmaxdist[a] - coloutlet[a]);
                         //determine slope of line in graph of catchment
                         ya = -m;
                         ii = coloutlet[a] - colmaxdist[a];
@@ -436,22 +432,22 @@ namespace T_vector_utility
                             if (ss == ii)
                             {
                                 col--;
-                                row = rowoutlet[a] + Convert.ToInt32(Convert.ToDouble(h) * Convert.ToDouble(zi) / Convert.ToDouble(ii));
+                                row = rowoutlet[a] + Convert.ToInt32(Convert.ToDouble(h) * zi / ii);
                             }
                             if (ss == -ii)
                             {
                                 col++;
-                                row = rowoutlet[a] - Convert.ToInt32(Convert.ToDouble(h) * Convert.ToDouble(zi) / Convert.ToDouble(ii));
+                                row = rowoutlet[a] - Convert.ToInt32(Convert.ToDouble(h) * zi / ii);
                             }
                             if (ss == -zi)
                             {
                                 row--;
-                                col = coloutlet[a] + Convert.ToInt32(Convert.ToDouble(h) * Convert.ToDouble(ii) / Convert.ToDouble(zi));
+                                col = coloutlet[a] + Convert.ToInt32(Convert.ToDouble(h) * ii / zi);
                             }
                             if (ss == zi)
                             {
                                 row++;
-                                col = coloutlet[a] - Convert.ToInt32(Convert.ToDouble(h) * Convert.ToDouble(ii) / Convert.ToDouble(zi));
+                                col = coloutlet[a] - Convert.ToInt32(Convert.ToDouble(h) * ii / zi);
                             }
                             stepline[row, col] = a;//main tvectorprocedure
 
@@ -581,8 +577,8 @@ namespace T_vector_utility
                             }//while
                             e = i;
                             f = j;
-                            g = row + Convert.ToInt32((c + e) / 2);
-                            k = col + Convert.ToInt32((d + f) / 2);
+                            g = row + (c + e) / 2;
+                            k = col + (d + f) / 2;
                             midline[g, k] = a;
                         }//for
                         Console.WriteLine("   zone " + a + " finished");
@@ -661,7 +657,7 @@ namespace T_vector_utility
                                 sl = 999999999999d;
 
                             else
-                                sl = Convert.ToDouble(x3 - row) / (y3 - col);//terrein helling
+                                sl = (x3 - row) / (y3 - col);//terrein helling
 
                             di = (int)(x3 - row);
                             dj = (int)(y3 - col);
@@ -677,13 +673,13 @@ namespace T_vector_utility
                                 if (ger == di)
                                 {
                                     i++;
-                                    j = round((i / sl), 0);
+                                    j = round(i / sl, 0);
                                     nb_ok = 1;
                                 }
                                 if (ger == -di && nb_ok == 0)
                                 {
                                     i--;
-                                    j = round((i / sl), 0);
+                                    j = round(i / sl, 0);
                                     nb_ok = 1;
                                 }
                                 if (ger == dj && nb_ok == 0)
@@ -785,7 +781,7 @@ namespace T_vector_utility
 
                                 row += x_best;
                                 col += y_best;
-                                (flowline)[row, col] = _m;	//flowline is m (for a certain zone), first krijgt dezelfde getalwaarde als zijn zone.
+                                flowline[row, col] = _m;	//flowline is m (for a certain zone), first krijgt dezelfde getalwaarde als zijn zone.
                                 k = 1;
                             }//endwhile
                         }
@@ -887,7 +883,7 @@ namespace T_vector_utility
                             if (j_best == 0)
                                 tan = 999999999999d;//wordt gebruikt om divide by 0
                             else
-                                tan = Convert.ToDouble(Convert.ToDouble(ii_best) / Convert.ToDouble(j_best));
+                                tan = Convert.ToDouble(ii_best) / j_best;
                             midrow = row + ii_best / 2;	//midpoint of the segment
                             midcol = col + j_best / 2;
                             lookline[midrow, midcol] = _m;
@@ -1011,8 +1007,8 @@ namespace T_vector_utility
                             if (nbeta == 0)
                                 tangentvector[vector_counter] = 99999999999d;
                             else
-                                tangentvector[vector_counter] = Convert.ToDouble(-nalpha) / Convert.ToDouble(nbeta);
-                            degreesvector[vector_counter] = Math.Atan(tangentvector[vector_counter]) / 3.141592653589793 * 180.0;
+                                tangentvector[vector_counter] = Convert.ToDouble(-nalpha) / nbeta;
+                            degreesvector[vector_counter] = Math.Atan(tangentvector[vector_counter]) / Math.PI * 180.0;
                             degreesvector[vector_counter] = -degreesvector[vector_counter] + 90.0;
                             if (degreesvector[vector_counter] < 0)
                                 degreesvector[vector_counter] += 360;
