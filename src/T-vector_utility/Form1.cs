@@ -593,29 +593,29 @@ namespace T_vector_utility
         {
             int linespcng = 10;
             double maxr = 0, maxr2 = 0, x3 = 0, y3 = 0;
-            int ok = 0, p = 0, _m, _h, i, j, found, zi, ii, ger, di, dj;
+            int ok = 0, p = 0, zone_number, _h, i, j, found, zi, ii, ger, di, dj;
             double r;
             double distance, sl, m;
 
             Console.WriteLine(" interpolating midlines");
 
-            for (_m = 1; _m < nzone; _m++)	//for all zones
+            for (zone_number = 1; zone_number < nzone; zone_number++)	//for all zones
             {
                 ok = 0;
                 for (row = 0; row < nr; row++)
                     for (col = 0; col < nc; col++)
-                        if (zone[row, col] == _m)
+                        if (zone[row, col] == zone_number)
                         {
                             ok = 1;
                         }
                 if (ok == 1)
                 {
-                    Console.WriteLine("   interpolating midline for catchment " + _m);
-                    row = rowoutlet[_m];
-                    col = coloutlet[_m];
-                    line[row, col] = _m;//outlet
-                    line[rowmaxdist[_m], colmaxdist[_m]] = _m;//max distance2outlet
-                    while (row != rowmaxdist[_m] || col != colmaxdist[_m])
+                    Console.WriteLine("   interpolating midline for catchment " + zone_number);
+                    row = rowoutlet[zone_number];
+                    col = coloutlet[zone_number];
+                    line[row, col] = zone_number;//outlet
+                    line[rowmaxdist[zone_number], colmaxdist[zone_number]] = zone_number;//max distance2outlet
+                    while (row != rowmaxdist[zone_number] || col != colmaxdist[zone_number])
                     {
                         r = 99999;	//hoog in verband met argumentgrootheden
 
@@ -629,7 +629,7 @@ namespace T_vector_utility
                             {
                                 if (row + i >= 0 && row + i < nr && col + j >= 0 && col + j < nc && !(i == 0 && j == 0))	//controle bovenkant en onderkant van deze gridkolom (higher and lower)
                                 {
-                                    if (line[row + i, col + j] == _m)
+                                    if (line[row + i, col + j] == zone_number)
                                     {
                                         distance = Math.Sqrt(Math.Pow(i, 2) + Math.Pow(j, 2));
                                         if (distance < r)
@@ -695,17 +695,17 @@ namespace T_vector_utility
                                     nb_ok = 1;
                                 }
                                 nb_ok = 0;
-                                line[row + i, col + j] = -_m;
+                                line[row + i, col + j] = -zone_number;
                             }
                         }
                         row = (int)x3;
                         col = (int)y3;
 
                     }
-                    Console.WriteLine("   interpolated midline for catchment " + _m);
+                    Console.WriteLine("   interpolated midline for catchment " + zone_number);
                 }
                 else
-                    Console.WriteLine("   catchment " + _m + " not in dataset ");
+                    Console.WriteLine("   catchment " + zone_number + " not in dataset ");
               
             }
             for (row = 0; row < nr; row++)
@@ -719,7 +719,7 @@ namespace T_vector_utility
         void define_drainage_channel()
         {
             double maxr;
-            int _m, found2, dodo2 = 0, ii, zi, h;
+            int zone_number, found2, dodo2 = 0, ii, zi, h;
             double r;
             double distance;
             //tvector: find flowline
@@ -727,19 +727,19 @@ namespace T_vector_utility
             int k, l;
 
             Console.WriteLine(" defining drainage channel\n");
-            for (_m = 1; _m < nzone; _m++)//all zones
-                if (_m == 3000009)	//for SkunkCreek data zone number sometimes crashes the system or leads to a infinite loop. Don't know why
+            for (zone_number = 1; zone_number < nzone; zone_number++)//all zones
+                if (zone_number == 3000009)	//for SkunkCreek data zone number sometimes crashes the system or leads to a infinite loop. Don't know why
                 {
                 }
 
                 else
                 {
-                    Console.WriteLine("   working on zone " + _m);
+                    Console.WriteLine("   working on zone " + zone_number);
                     found2 = 0;
                     for (row = 0; row < nr; row++)
                         for (col = 0; col < nc; col++)
                         {
-                            if (zone[row, col] == _m)
+                            if (zone[row, col] == zone_number)
                             {
                                 found2 = 1;
                             }
@@ -747,11 +747,11 @@ namespace T_vector_utility
                     if (found2 == 1)
                     {
                         int x3, y3, x_best = 0, y_best = 0;
-                        row = rowmaxdist[_m];//start at the maximum distance2outlet, work towards the outlet (stream order dependent?)
-                        col = colmaxdist[_m];
-                        flowline[row, col] = _m;
+                        row = rowmaxdist[zone_number];//start at the maximum distance2outlet, work towards the outlet (stream order dependent?)
+                        col = colmaxdist[zone_number];
+                        flowline[row, col] = zone_number;
                         k = 1;	//aantal keten in dat gebied
-                        while (dtm[row, col] > dtm[rowoutlet[_m], coloutlet[_m]])//while above the outlet: at its height, the outlet included, nothing lies lower
+                        while (dtm[row, col] > dtm[rowoutlet[zone_number], coloutlet[zone_number]])//while above the outlet: at its height, the outlet included, nothing lies lower
                         {
                             maxr = 0;
                             x_best = 0;
@@ -762,7 +762,7 @@ namespace T_vector_utility
                                 for (zi = -k; zi < k + 1; zi++)	//ook k, zi ii? toch anders dan distfunction
                                     if (row + ii >= 0 && row + ii < nr && col + zi >= 0 && col + zi < nc && !(ii == 0 && zi == 0))	//controle bovenkant en onderkant van deze gridkolom (higher and lower)
                                     {
-                                        if (zone[row + ii, col + zi] == _m)	//deze half regel heel belangrijk voor weergave stroomlijnen maw volledig bepalend
+                                        if (zone[row + ii, col + zi] == zone_number)	//deze half regel heel belangrijk voor weergave stroomlijnen maw volledig bepalend
                                         {
                                             r = dtm[row, col] - dtm[row + ii, col + zi];//higher ones become negative
                                             if (r > maxr)	//searching for a minimum of all pixels
@@ -781,14 +781,14 @@ namespace T_vector_utility
 
                                 row += x_best;
                                 col += y_best;
-                                flowline[row, col] = _m;	//flowline is m (for a certain zone), first krijgt dezelfde getalwaarde als zijn zone.
+                                flowline[row, col] = zone_number;	//flowline is zone_number (for a certain zone), first krijgt dezelfde getalwaarde als zijn zone.
                                 k = 1;
                             }//endwhile
                         }
-                        Console.WriteLine("   zone " + _m + " finished");
+                        Console.WriteLine("   zone " + zone_number + " finished");
                     }
                     else
-                        Console.WriteLine("   zone " + _m + " not present in dataset");
+                        Console.WriteLine("   zone " + zone_number + " not present in dataset");
                 }
             Console.WriteLine(" writing intermediate outputs\n");
             //end of definefunction
@@ -801,7 +801,7 @@ namespace T_vector_utility
             double a;
             double dd = 0.0, da = 0.0;
             double maxi, tan;
-            int _m, ii, ii_best, j_best, midrow, midcol, ss, magn, alpha, beta, db;
+            int zone_number, ii, ii_best, j_best, midrow, midcol, ss, magn, alpha, beta, db;
             int found;
             bool found2, stop_search, found_da, found_dd, fumble;
             int nalpha = 0, nbeta = 0;
@@ -816,18 +816,18 @@ namespace T_vector_utility
             vector_counter = 0;
 
 
-            for (_m = 1; _m < nzone; _m++)
-                if (_m == 3000009)
+            for (zone_number = 1; zone_number < nzone; zone_number++)
+                if (zone_number == 3000009)
                 {	//for SkunkCreek data zone number sometimes crashes the system or leads to a infinite loop. Don't know why
                 }
                 else
                 {
-                    Console.WriteLine("   working on zone " + _m);
+                    Console.WriteLine("   working on zone " + zone_number);
                     found = 0;
                     for (row = 0; row < nr; row++)
                         for (col = 0; col < nc; col++)
                         {
-                            if (zone[row, col] == _m)
+                            if (zone[row, col] == zone_number)
                             {
                                 found = 1;
                             }
@@ -835,9 +835,9 @@ namespace T_vector_utility
 
                     if (found == 1)
                     {
-                        row = rowoutlet[_m];
-                        col = coloutlet[_m];
-                        flowline[row, col] = -_m;	//mark the outlet as visited
+                        row = rowoutlet[zone_number];
+                        col = coloutlet[zone_number];
+                        flowline[row, col] = -zone_number;	//mark the outlet as visited
 
                         found2 = false;
                         while (!found2)
@@ -859,18 +859,18 @@ namespace T_vector_utility
                                     for (j = -ii; j < ii + 1; j++)
                                     {
                                         if (row + i >= 0 && row + i < nr && col + j >= 0 && col + j < nc && !(i == 0 && j == 0))
-                                            if (flowline[row + i, col + j] == _m)
+                                            if (flowline[row + i, col + j] == zone_number)
                                             {
                                                 a = Math.Sqrt(Math.Pow(i, 2) + Math.Pow(j, 2));
 
-                                                flowline[row + i, col + j] = -_m;
+                                                flowline[row + i, col + j] = -zone_number;
                                                 if (a > maxi)
                                                 {
                                                     ii_best = i;
                                                     j_best = j;
                                                 }
                                             }
-                                        if ((row + ii_best) == rowmaxdist[_m] && (col + j_best) == colmaxdist[_m])
+                                        if ((row + ii_best) == rowmaxdist[zone_number] && (col + j_best) == colmaxdist[zone_number])
                                         {
                                             found2 = true;
                                             stop_search = true;
@@ -886,7 +886,7 @@ namespace T_vector_utility
                                 tan = Convert.ToDouble(ii_best) / j_best;
                             midrow = row + ii_best / 2;	//midpoint of the segment
                             midcol = col + j_best / 2;
-                            lookline[midrow, midcol] = _m;
+                            lookline[midrow, midcol] = zone_number;
                             if (Math.Abs(j_best) > Math.Abs(ii_best))
                                 ss = Math.Abs(j_best);
                             else
@@ -930,18 +930,18 @@ namespace T_vector_utility
                                     midcol + j >= 0 && midcol + j < nc)
                                 {
                                     fumble = false;
-                                    lookline[midrow + i, midcol + j] = _m;	//the secante!
+                                    lookline[midrow + i, midcol + j] = zone_number;	//the secante!
                                     for (alpha = -1; alpha < 2; alpha++)
                                         for (beta = -1; beta < 2; beta++)
                                             if (midrow + i + alpha >= 0 && midrow + i + alpha < nr &&
                                                 midcol + j + beta >= 0 && midcol + j + beta < nc)
                                             {
-                                                if (midline[midrow + i + alpha, midcol + j + beta] == _m && !found_da)
+                                                if (midline[midrow + i + alpha, midcol + j + beta] == zone_number && !found_da)
                                                 {
                                                     da = Math.Sqrt(Math.Pow(i, 2) + Math.Pow(j, 2));
                                                     found_da = true;
                                                 }
-                                                if (zone[midrow + i + alpha, midcol + j + beta] != _m && !found_dd)
+                                                if (zone[midrow + i + alpha, midcol + j + beta] != zone_number && !found_dd)
                                                 {
                                                     dd = Math.Sqrt(Math.Pow(i, 2) + Math.Pow(j, 2));
                                                     nalpha = i + alpha;
@@ -959,18 +959,18 @@ namespace T_vector_utility
                                     midcol + j >= 0 && midcol + j < nc)
                                 {
                                     fumble = false;
-                                    lookline[midrow + i, midcol + j] = _m;
+                                    lookline[midrow + i, midcol + j] = zone_number;
                                     for (alpha = -1; alpha < 2; alpha++)
                                         for (beta = -1; beta < 2; beta++)
                                             if (midrow + i + alpha >= 0 && midrow + i + alpha < nr &&
                                                 midcol + j + beta >= 0 && midcol + j + beta < nc)
                                             {
-                                                if (midline[midrow + i + alpha, midcol + j + beta] == _m && !found_da)
+                                                if (midline[midrow + i + alpha, midcol + j + beta] == zone_number && !found_da)
                                                 {
                                                     da = Math.Sqrt(Math.Pow(i, 2) + Math.Pow(j, 2));
                                                     found_da = true;
                                                 }
-                                                if (zone[midrow + i + alpha, midcol + j + beta] != _m && !found_dd)
+                                                if (zone[midrow + i + alpha, midcol + j + beta] != zone_number && !found_dd)
                                                 {
                                                     dd = Math.Sqrt(Math.Pow(i, 2) + Math.Pow(j, 2));
                                                     nalpha = i + alpha;
@@ -996,7 +996,7 @@ namespace T_vector_utility
 
                             dd += da;	//adding of distance to backbone(da) to the distance to watershed divide(dd)
 
-                            zonevector[vector_counter] = _m;
+                            zonevector[vector_counter] = zone_number;
                             rowvector[vector_counter] = midrow;
                             colvector[vector_counter] = midcol;
                             xcoordvector[vector_counter] = xcoord + midcol * dx;
@@ -1038,10 +1038,10 @@ namespace T_vector_utility
                             col += j_best;
                             vector_counter++;
                         }
-                        Console.WriteLine("   zone " + _m + " finished ");
+                        Console.WriteLine("   zone " + zone_number + " finished ");
                     }
                     else
-                        Console.WriteLine("   zone " + _m + " not present in dataset");
+                        Console.WriteLine("   zone " + zone_number + " not present in dataset");
                 }
             for (row = 0; row < nr; row++)
                 for (col = 0; col < nc; col++)
