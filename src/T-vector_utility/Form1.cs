@@ -219,7 +219,7 @@ namespace T_vector_utility
                         full_line = input_result_string.Split(' ');
                         kar = 0;	//pixels/cols
 
-                        for (m = 0; (m <= full_line.Length-1); m++)	//for all columns
+                        for (m = 0; m <= full_line.Length-1; m++)	//for all columns
                         {
                             if (full_line[m] != "" && kar < nc)
                             {
@@ -271,7 +271,7 @@ namespace T_vector_utility
                 {
                     full_line = input_result_string.Split(' ');
                     k = char_ptr = 0;	//pixels/cols
-                    for (z = 0; (z <= full_line.Length-1 ); z++)	//for all columns
+                    for (z = 0; z <= full_line.Length-1; z++)	//for all columns
                     {
                         if (full_line[z] != "" && k < nc)
                         {
